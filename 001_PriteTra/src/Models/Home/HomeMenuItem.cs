@@ -1,0 +1,8 @@
+namespace PriteTra.Models.Home
+{
+    public class HomeMenuItem
+    {
+        public string menuID { get; set; }
+        public string menuName { get; set; }
+    }
+}

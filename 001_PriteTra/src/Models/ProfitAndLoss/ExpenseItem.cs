@@ -1,0 +1,8 @@
+namespace PriteTra.Models.ProfitAndLoss
+{
+    public class ExpenseItem
+    {
+        public string Date { get; set; }
+        public decimal expense { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using Xamarin.Forms;
+
+namespace PriteTra.Triggers
+{
+    class ExpandButtonTriggerAction : TriggerAction<Button>
+    {
+        /// <summary>
+        /// Press feedback: shrinks to 95% in 50 ms, then returns to full size in another 50 ms, for
+        /// 100 ms in total.
+        /// </summary>
+        protected async override void Invoke(Button button)
+        {
+            await button.ScaleTo((double)0.95, 50U, Easing.CubicOut);
+            await button.ScaleTo((double)1, 50U, Easing.CubicIn);
+        }
+    }
+}
