@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using static PriteTra.Helpers.CommonHelper.CommonHelper;
 using PriteTra.Models.Home;
 using PriteTra.Services.HttpClientProvider;
-using PriteTra.Services.SettingsService;
 
 namespace PriteTra.Services.Home
 {
@@ -33,6 +31,11 @@ namespace PriteTra.Services.Home
         }
 
         #endregion GeneralInfo
+
+        public Task<IEnumerable<HomeMenuItem>> GetTaskAsync()
+        {
+            throw new NotImplementedException();
+        }
 
         /// <summary>
         /// Because obj is dynamic, the GetDataByCri call is bound at run time through

@@ -24,13 +24,13 @@ namespace PriteTra.Services.ProfitAndLoss
             httpClientProvider = DependencyService.Get<IHttpClientProvider>();
         }
 
-        public async Task<IEnumerable<ExpenseItem>> GetExpense(object obj)
+        public async Task<IEnumerable<ExpenseItem>> GetExpense(dynamic obj)
         {
             var content = await httpClientProvider.GetDataByCri<IEnumerable<ExpenseItem>>("mobile/ProfitAndLoss/GetExpenseForGraph", obj);
             return content;
         }
 
-        public async Task<IEnumerable<IncomeItem>> GetIncome(object obj)
+        public async Task<IEnumerable<IncomeItem>> GetIncome(dynamic obj)
         {
             var content = await httpClientProvider.GetDataByCri<IEnumerable<IncomeItem>>("mobile/ProfitAndLoss/GetIncomeForGraph", obj);
             return content;
@@ -43,7 +43,7 @@ namespace PriteTra.Services.ProfitAndLoss
             throw new NotSupportedException();
         }
 
-        public async Task<IEnumerable<ProfitAndLossItem>> PostTaskAsync(object obj)
+        public async Task<IEnumerable<ProfitAndLossItem>> PostTaskAsync(dynamic obj)
         {
             // Despite the Post name, this reads monthly figures through the same criteria call as
             // the chart methods.

@@ -242,7 +242,7 @@ namespace PriteTra.Views.FuelStations
             // in the search bar background.
             if (Device.RuntimePlatform == "Android")
             {
-                if (ThemeManager.CurrentTheme() == ThemeMode.Light)
+                if (ThemeManager.CurrentTheme() == ThemeManager.Themes.Light)
                 {
                     titleLabel.TextColor = Color.Black;
                     searchBar.BackgroundColor = Color.FromHex("#f2f3f5");
@@ -257,7 +257,7 @@ namespace PriteTra.Views.FuelStations
             }
             else
             {
-                if (ThemeManager.CurrentTheme() == ThemeMode.Light)
+                if (ThemeManager.CurrentTheme() == ThemeManager.Themes.Light)
                 {
                     titleLabel.TextColor = Color.Black;
                     searchBar.BackgroundColor = Color.White;

@@ -33,7 +33,7 @@ namespace PriteTra.Views.SaleComparison
             {
                 // The colour is set again on each appearance because the theme may have changed
                 // since the label was built in the constructor.
-                if (Styles.ThemeManager.CurrentTheme() == Theme.Light)
+                if (Styles.ThemeManager.CurrentTheme() == ThemeManager.Themes.Light)
                 {
                     // titleLabel is only created on Android, so this branch must stay behind the
                     // same platform check or it would dereference null.
@@ -99,7 +99,7 @@ namespace PriteTra.Views.SaleComparison
                 titleLabel.FontFamily = "Poppins_Bold.ttf#Poppins_Bold";
                 titleLabel.HorizontalOptions = LayoutOptions.Start;
             }
-            if (Styles.ThemeManager.CurrentTheme() == Theme.Light)
+            if (Styles.ThemeManager.CurrentTheme() == ThemeManager.Themes.Light)
             {
                 titleLabel.TextColor = Color.Black;
             }

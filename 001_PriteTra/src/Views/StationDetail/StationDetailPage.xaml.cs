@@ -38,7 +38,7 @@ namespace PriteTra.Views.StationDetail
 
             // Colours are reapplied on every appearance so a theme switch made while away is
             // picked up on return.
-            if (ThemeManager.CurrentTheme() == Theme.Light)
+            if (ThemeManager.CurrentTheme() == ThemeManager.Themes.Light)
             {
                 datePicker.BackgroundColor = Color.FromHex("#f2f3f5");
                 if (Device.RuntimePlatform == "Android")
@@ -160,7 +160,7 @@ namespace PriteTra.Views.StationDetail
                 titleLabel.FontFamily = "Poppins_Bold.ttf#Poppins_Bold";
                 titleLabel.HorizontalOptions = LayoutOptions.Start;
             }
-            if (ThemeManager.CurrentTheme() == Theme.Light)
+            if (ThemeManager.CurrentTheme() == ThemeManager.Themes.Light)
                 titleLabel.TextColor = Color.Black;
             else
                 titleLabel.TextColor = Color.White;

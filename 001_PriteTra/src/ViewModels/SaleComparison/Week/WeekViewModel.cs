@@ -1,4 +1,3 @@
-using PriteTra.Helpers;
 using PriteTra.Models.FuelStations;
 using PriteTra.Models.SaleComparison;
 using PriteTra.Models.StationDetail.Cash;
