@@ -3,6 +3,8 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(PriteTra.Services.CompanyLogin.CompanyLoginService))]
+
 namespace PriteTra.Services.CompanyLogin
 {
     public class CompanyLoginService : ICompanyLoginService

@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(PriteTra.Services.FuelStations.FuelStationsService))]
+
 namespace PriteTra.Services.FuelStations
 {
     /// <summary>

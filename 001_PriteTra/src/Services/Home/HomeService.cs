@@ -5,6 +5,8 @@ using Xamarin.Forms;
 using PriteTra.Models.Home;
 using PriteTra.Services.HttpClientProvider;
 
+[assembly: Dependency(typeof(PriteTra.Services.Home.HomeService))]
+
 namespace PriteTra.Services.Home
 {
     public class HomeService : IHomeService, IBaseService<HomeMenuItem>

@@ -15,6 +15,8 @@ using Newtonsoft.Json.Linq;
 using PriteTra.Models;
 using System.Text;
 
+[assembly: Dependency(typeof(PriteTra.Services.HttpClientProvider.HttpClientProvider))]
+
 namespace PriteTra.Services.HttpClientProvider
 {
     class HttpClientProvider : IHttpClientProvider

@@ -6,6 +6,8 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using PriteTra.Utils;
 
+[assembly: Dependency(typeof(PriteTra.Services.Login.LoginService))]
+
 namespace PriteTra.Services.Login
 {
     /// <summary>

@@ -8,6 +8,8 @@ using Newtonsoft.Json;
 using PriteTra.Models.ProfitAndLoss;
 using PriteTra.Services.HttpClientProvider;
 
+[assembly: Dependency(typeof(PriteTra.Services.ProfitAndLoss.ProfitAndLossService))]
+
 namespace PriteTra.Services.ProfitAndLoss
 {
     /// <summary>

@@ -2,6 +2,8 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(PriteTra.Services.Settings.SettingService))]
+
 namespace PriteTra.Services.Settings
 {
     /// <summary>

@@ -4,6 +4,8 @@ using PriteTra.Services.HttpClientProvider;
 using Xamarin.Forms;
 using PriteTra.Models.SaleComparison;
 
+[assembly: Dependency(typeof(PriteTra.Services.SaleComparison.Grade.GradeService))]
+
 namespace PriteTra.Services.SaleComparison.Grade
 {
     /// <summary>

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(PriteTra.Services.SaleComparison.Month.MonthService))]
+
 namespace PriteTra.Services.SaleComparison.Month
 {
     /// <summary>

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(PriteTra.Services.SaleComparison.Today.TodayService))]
+
 namespace PriteTra.Services.SaleComparison.Today
 {
     /// <summary>

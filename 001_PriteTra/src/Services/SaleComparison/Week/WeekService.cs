@@ -4,6 +4,8 @@ using Xamarin.Forms;
 using PriteTra.Models.SaleComparison;
 using System.Collections.Generic;
 
+[assembly: Dependency(typeof(PriteTra.Services.SaleComparison.Week.WeekService))]
+
 namespace PriteTra.Services.SaleComparison.Week
 {
     public class WeekService : IWeekService

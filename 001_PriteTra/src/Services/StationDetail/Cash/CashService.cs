@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(PriteTra.Services.StationDetail.Cash.CashService))]
+
 namespace PriteTra.Services.StationDetail.Cash
 {
     /// <summary>

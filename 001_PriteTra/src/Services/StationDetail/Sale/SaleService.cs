@@ -6,6 +6,8 @@ using Xamarin.Forms;
 using PriteTra.Models.StationDetail.Sale;
 using PriteTra.Services.HttpClientProvider;
 
+[assembly: Dependency(typeof(PriteTra.Services.StationDetail.Sale.SaleService))]
+
 namespace PriteTra.Services.StationDetail.Sale
 {
     public class SaleService : ISaleService

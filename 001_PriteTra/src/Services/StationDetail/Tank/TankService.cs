@@ -7,6 +7,8 @@ using PriteTra.Models.StationDetail.Sale;
 using PriteTra.Models.StationDetail.Tank;
 using PriteTra.Services.HttpClientProvider;
 
+[assembly: Dependency(typeof(PriteTra.Services.StationDetail.Tank.TankService))]
+
 namespace PriteTra.Services.StationDetail.Tank
 {
     public class TankService : ITankService
