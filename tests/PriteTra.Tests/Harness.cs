@@ -9,6 +9,9 @@ using System.Text.Json;
 using System.Threading;
 using Host;
 using Microsoft.AspNetCore.Builder;
+using PriteTra.Views;
+using PriteTra.Views.Home;
+using PriteTra.Views.Login;
 using Server;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -49,25 +52,70 @@ namespace PriteTra.Tests
         }
 
         /// <summary>
-        /// A company with two stations, two grades and a day's records today, yesterday and last month
-        /// for the first station; "owner" sees every menu.
+        /// A company with two stations and two grades: "owner" sees every menu and both stations,
+        /// "clerk" only Fuel Stations and South Station. North Station has records today, three days
+        /// ago and in the month before; South Station has none.
         /// </summary>
-        protected static CompanyData Company() => new CompanyData(
-            new List<User>
-            {
-                new User("owner", "secret", "7", "Owner", 1, new List<string> { "M1", "M2", "M3" }, new List<string> { "S1", "S2" }),
-            },
-            new List<Menu> { new Menu("M1", "Fuel Stations"), new Menu("M2", "Sale Comparison"), new Menu("M3", "Profit and Loss") },
-            new List<Station> { new Station("S1", "North Station"), new Station("S2", "South Station") },
-            new List<Grade> { new Grade(1, "Octane 92", 92), new Grade(2, "Diesel", 1) },
-            new List<Tank> { new Tank("T1", "S1", "Tank 92", 10000) },
-            new Dictionary<string, string>(),
-            new List<SaleRecord>(),
-            new List<CashRecord>(),
-            new List<TankRecord>(),
-            new List<AmountRecord>(),
-            new List<AmountRecord>(),
-            new List<AmountRecord>());
+        protected static CompanyData Company()
+        {
+            var lastMonth = DateTime.Today.Day + 3;
+            return new CompanyData(
+                new List<User>
+                {
+                    new User("owner", "secret", "7", "Owner", 1, new List<string> { "M1", "M2", "M3" }, new List<string> { "S1", "S2" }),
+                    new User("clerk", "secret", "8", "Clerk", 2, new List<string> { "M1" }, new List<string> { "S2" }),
+                },
+                new List<Menu> { new Menu("M1", "Fuel Stations"), new Menu("M2", "Sale Comparison"), new Menu("M3", "Profit and Loss") },
+                new List<Station> { new Station("S1", "North Station"), new Station("S2", "South Station") },
+                new List<Grade> { new Grade(1, "Octane 92", 92), new Grade(2, "Diesel", 1) },
+                new List<Tank> { new Tank("T1", "S1", "Tank 92", 10000) },
+                new Dictionary<string, string>(),
+                new List<SaleRecord>
+                {
+                    new SaleRecord(0, "08:30", "S1", 1, 100, 200000),
+                    new SaleRecord(0, "09:45", "S1", 2, 40, 120000),
+                    new SaleRecord(0, "07:00", "S1", 2, 10, 30000),
+                    new SaleRecord(3, "18:00", "S1", 1, 80, 160000),
+                    new SaleRecord(lastMonth, "10:00", "S1", 1, 70, 140000),
+                },
+                new List<CashRecord> { new CashRecord(0, "S1", "Cash", 300000), new CashRecord(0, "S1", "KBZ Pay", 50000) },
+                new List<TankRecord> { new TankRecord(0, "T1", 6000, 1000, 150, 0), new TankRecord(3, "T1", 1500, 0, 80, 0) },
+                new List<AmountRecord> { new AmountRecord(0, "S1", 350000), new AmountRecord(lastMonth, "S1", 140000) },
+                new List<AmountRecord> { new AmountRecord(0, "S1", 20000), new AmountRecord(lastMonth, "S1", 10000) },
+                new List<AmountRecord> { new AmountRecord(0, "S1", 280000), new AmountRecord(lastMonth, "S1", 120000) });
+        }
+
+        /// <summary>
+        /// Types the URL on the company sign-in page and taps LOGIN.
+        /// </summary>
+        protected static void SignInCompany(Application app, string url)
+        {
+            var page = (CompanyLoginPage)Current(app.MainPage);
+            page.FindByName<Entry>("entry").Text = url;
+            page.FindByName<Button>("loginButton").SendClicked();
+        }
+
+        protected static void SignInUser(Page page, string user, string password)
+        {
+            Find<Entry>(page, entry => entry.Placeholder == "Username").Text = user;
+            page.FindByName<Entry>("pwdEntry").Text = password;
+            Find<Button>(page, button => button.Text == "LOGIN").SendClicked();
+        }
+
+        /// <summary>
+        /// Starts the app, signs in to the company at url unless it is saved, then as the user;
+        /// returns the home page.
+        /// </summary>
+        protected static HomePage SignIn(string url, string user = "owner")
+        {
+            var app = Phone.Start();
+            if (Current(app.MainPage) is CompanyLoginPage)
+                SignInCompany(app, url);
+            Until(() => Current(app.MainPage) is LoginPage);
+            SignInUser(Current(app.MainPage), user, "secret");
+            Until(() => app.MainPage is HomePage);
+            return (HomePage)app.MainPage;
+        }
 
         protected static List<string> Alerts()
         {

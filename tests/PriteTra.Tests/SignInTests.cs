@@ -16,23 +16,6 @@ namespace PriteTra.Tests
 {
     public class SignInTests : JobTest
     {
-        /// <summary>
-        /// Types the URL on the company sign-in page and taps LOGIN.
-        /// </summary>
-        static void SignInCompany(Application app, string url)
-        {
-            var page = (CompanyLoginPage)Current(app.MainPage);
-            page.FindByName<Entry>("entry").Text = url;
-            page.FindByName<Button>("loginButton").SendClicked();
-        }
-
-        static void SignInUser(Page page, string user, string password)
-        {
-            Find<Entry>(page, entry => entry.Placeholder == "Username").Text = user;
-            page.FindByName<Entry>("pwdEntry").Text = password;
-            Find<Button>(page, button => button.Text == "LOGIN").SendClicked();
-        }
-
         [Fact]
         public void CompanySignInSavesTheCompanyAndOpensUserSignIn()
         {
