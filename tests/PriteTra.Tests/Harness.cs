@@ -9,6 +9,7 @@ using System.Text.Json;
 using System.Threading;
 using Host;
 using Microsoft.AspNetCore.Builder;
+using PriteTra.ViewModels;
 using PriteTra.Views;
 using PriteTra.Views.Home;
 using PriteTra.Views.Login;
@@ -24,6 +25,8 @@ namespace PriteTra.Tests
 {
     public abstract class JobTest : IDisposable
     {
+        readonly List<Page> appeared = new List<Page>();
+
         WebApplication server;
 
         protected JobTest()
@@ -52,7 +55,7 @@ namespace PriteTra.Tests
         }
 
         /// <summary>
-        /// A company with two stations and two grades: "owner" sees every menu and both stations,
+        /// A company with two stations and three grades, one of them never sold: "owner" sees every menu and both stations,
         /// "clerk" only Fuel Stations and South Station. North Station has records today, three days
         /// ago and in the month before; South Station has none.
         /// </summary>
@@ -67,7 +70,7 @@ namespace PriteTra.Tests
                 },
                 new List<Menu> { new Menu("M1", "Fuel Stations"), new Menu("M2", "Sale Comparison"), new Menu("M3", "Profit and Loss") },
                 new List<Station> { new Station("S1", "North Station"), new Station("S2", "South Station") },
-                new List<Grade> { new Grade(1, "Octane 92", 92), new Grade(2, "Diesel", 1) },
+                new List<Grade> { new Grade(1, "Octane 92", 92), new Grade(2, "Diesel", 1), new Grade(3, "Octane 95", 95) },
                 new List<Tank> { new Tank("T1", "S1", "Tank 92", 10000) },
                 new Dictionary<string, string>(),
                 new List<SaleRecord>
@@ -86,17 +89,19 @@ namespace PriteTra.Tests
         }
 
         /// <summary>
-        /// Types the URL on the company sign-in page and taps LOGIN.
+        /// Types the URL on the company sign-in page and taps LOGIN once the page is not busy.
         /// </summary>
         protected static void SignInCompany(Application app, string url)
         {
             var page = (CompanyLoginPage)Current(app.MainPage);
+            Until(() => !((BaseViewModel)page.BindingContext).IsBusy);
             page.FindByName<Entry>("entry").Text = url;
             page.FindByName<Button>("loginButton").SendClicked();
         }
 
         protected static void SignInUser(Page page, string user, string password)
         {
+            Until(() => !((BaseViewModel)page.BindingContext).IsBusy);
             Find<Entry>(page, entry => entry.Placeholder == "Username").Text = user;
             page.FindByName<Entry>("pwdEntry").Text = password;
             Find<Button>(page, button => button.Text == "LOGIN").SendClicked();
@@ -106,15 +111,44 @@ namespace PriteTra.Tests
         /// Starts the app, signs in to the company at url unless it is saved, then as the user;
         /// returns the home page.
         /// </summary>
-        protected static HomePage SignIn(string url, string user = "owner")
+        protected HomePage SignIn(string url, string user = "owner")
         {
-            var app = Phone.Start();
+            var app = Start();
             if (Current(app.MainPage) is CompanyLoginPage)
                 SignInCompany(app, url);
-            Until(() => Current(app.MainPage) is LoginPage);
+            UntilShown<LoginPage>(app);
             SignInUser(Current(app.MainPage), user, "secret");
-            Until(() => app.MainPage is HomePage);
+            UntilShown<HomePage>(app);
             return (HomePage)app.MainPage;
+        }
+
+        /// <summary>
+        /// Starts the app as the phone does, noting its first page, which the start has shown, and
+        /// each page the platform shows from then on.
+        /// </summary>
+        protected App Start()
+        {
+            var app = Phone.Start();
+            lock (appeared)
+                appeared.Add(Current(app.MainPage));
+            app.PageAppearing += (sender, page) =>
+            {
+                lock (appeared)
+                    appeared.Add(page);
+            };
+            return app;
+        }
+
+        /// <summary>
+        /// Waits until the app's main page holds a T that the platform has shown.
+        /// </summary>
+        protected void UntilShown<T>(Application app) where T : Page
+        {
+            Until(() =>
+            {
+                lock (appeared)
+                    return Current(app.MainPage) is T page && appeared.Contains(page);
+            });
         }
 
         protected static List<string> Alerts()

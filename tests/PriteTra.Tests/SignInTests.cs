@@ -20,9 +20,9 @@ namespace PriteTra.Tests
         public void CompanySignInSavesTheCompanyAndOpensUserSignIn()
         {
             var url = Serve(Company());
-            var app = Phone.Start();
+            var app = Start();
             SignInCompany(app, url);
-            Until(() => Current(app.MainPage) is LoginPage);
+            UntilShown<LoginPage>(app);
 
             Assert.Equal(url + "/", GlobalFunction.ReadAppSetting("GlobalUrl"));
             Assert.Equal(url, GlobalFunction.ReadAppSetting("CompanyUrl"));
@@ -34,7 +34,7 @@ namespace PriteTra.Tests
         public void CompanySignInRejectsAWrongOrEmptyUrlAndWantsTheNetwork()
         {
             var url = Serve(Company());
-            var app = Phone.Start();
+            var app = Start();
             var page = Current(app.MainPage);
             Connectivity.NetworkAccess = NetworkAccess.None;
             SignInCompany(app, url);
@@ -57,9 +57,9 @@ namespace PriteTra.Tests
         [Fact]
         public void CompanyPageFillsTheSavedUrlAndClearsIt()
         {
-            Phone.Start();
+            Start();
             GlobalFunction.WriteAppSetting("CompanyUrl", "http://company.example");
-            var app = Phone.Start();
+            var app = Start();
             var page = (CompanyLoginPage)Current(app.MainPage);
             var entry = page.FindByName<Entry>("entry");
             Assert.Equal("http://company.example", entry.Text);
@@ -72,12 +72,12 @@ namespace PriteTra.Tests
         public void UserSignInStoresTheTokenAndOpensHome()
         {
             var url = Serve(Company());
-            var app = Phone.Start();
+            var app = Start();
             SignInCompany(app, url);
-            Until(() => Current(app.MainPage) is LoginPage);
+            UntilShown<LoginPage>(app);
 
             SignInUser(Current(app.MainPage), "owner", "secret");
-            Until(() => app.MainPage is HomePage);
+            UntilShown<HomePage>(app);
 
             Assert.Equal("7", App.UserID);
             Assert.Equal(32, ((string)app.Properties["access_token"]).Length);
@@ -91,9 +91,9 @@ namespace PriteTra.Tests
         public void UserSignInAlertsForWrongOrMissingCredentials()
         {
             var url = Serve(Company());
-            var app = Phone.Start();
+            var app = Start();
             SignInCompany(app, url);
-            Until(() => Current(app.MainPage) is LoginPage);
+            UntilShown<LoginPage>(app);
             var page = Current(app.MainPage);
 
             foreach (var (user, password, alert) in new[]
@@ -116,17 +116,17 @@ namespace PriteTra.Tests
         public void RememberMeFillsTheNextSignIn()
         {
             var url = Serve(Company());
-            var app = Phone.Start();
+            var app = Start();
             SignInCompany(app, url);
-            Until(() => Current(app.MainPage) is LoginPage);
+            UntilShown<LoginPage>(app);
             var page = Current(app.MainPage);
             page.FindByName<RadCheckBox>("checkedBox").IsChecked = true;
             SignInUser(page, "owner", "secret");
-            Until(() => app.MainPage is HomePage);
+            UntilShown<HomePage>(app);
             Assert.Equal("", GlobalFunction.ReadAppSetting("Password"));
             Assert.Equal("secret", SecureStorage.GetAsync("Password").Result);
 
-            app = Phone.Start();
+            app = Start();
             page = Current(app.MainPage);
             var password = page.FindByName<Entry>("pwdEntry");
             Until(() => password.Text == "secret");
@@ -136,8 +136,8 @@ namespace PriteTra.Tests
             // Unchecked, the next sign-in page is empty.
             page.FindByName<RadCheckBox>("checkedBox").IsChecked = false;
             SignInUser(page, "owner", "secret");
-            Until(() => app.MainPage is HomePage);
-            page = Current(Phone.Start().MainPage);
+            UntilShown<HomePage>(app);
+            page = Current(Start().MainPage);
             Assert.Equal("", page.FindByName<Entry>("pwdEntry").Text);
             Assert.False(page.FindByName<RadCheckBox>("checkedBox").IsChecked);
         }
@@ -145,9 +145,9 @@ namespace PriteTra.Tests
         [Fact]
         public void EyeShowsAndHidesThePasswordAndTheGearGoesBackToTheCompany()
         {
-            Phone.Start();
+            Start();
             GlobalFunction.WriteAppSetting("Logged", "True");
-            var app = Phone.Start();
+            var app = Start();
             var page = Current(app.MainPage);
             var password = page.FindByName<Entry>("pwdEntry");
             var eye = page.FindByName<Image>("imgButton");
@@ -166,7 +166,7 @@ namespace PriteTra.Tests
         [Fact]
         public void ConfigPageShowsAndSavesTheCompanyUrl()
         {
-            Phone.Start();
+            Start();
             GlobalFunction.WriteAppSetting("CompanyUrl", "http://old.example");
             var page = new ConfigPage();
             Phone.Show(page);

@@ -133,7 +133,7 @@ namespace PriteTra.ViewModels.SaleComparison.Month
                     IsRefreshBusy = false;
                 }
             });
-            IsBusy = false;
+            IsRefreshBusy = false;
         }
         /// <summary>
         /// Clearing first makes each load a full rebuild; otherwise series and totals would pile up

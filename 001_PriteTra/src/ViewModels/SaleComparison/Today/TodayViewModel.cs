@@ -133,7 +133,7 @@ namespace PriteTra.ViewModels.SaleComparison.Today
                     IsRefreshBusy = false;
                 }
             });
-            IsBusy = false;
+            IsRefreshBusy = false;
         }
         /// <summary>
         /// Every collection is cleared first, so a reload rebuilds the chart from scratch instead
