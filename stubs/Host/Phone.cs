@@ -4,6 +4,7 @@
 // The tests start the app through it too.
 using System;
 using System.IO;
+using System.Linq;
 using Acr.UserDialogs;
 using PriteTra;
 using PriteTra.Services;
@@ -58,12 +59,15 @@ namespace Host
         }
 
         /// <summary>
-        /// Shows a page as the platform does: Appearing is raised on it and on the page it holds.
+        /// Shows a page as the platform does: the page and the pages it holds get their place on
+        /// the screen (so their dialogs can show), and Appearing is raised on it and the page it shows.
         /// </summary>
         public static void Show(Page page)
         {
             var shown = page is NavigationPage navigation ? navigation.CurrentPage : page;
             Console.WriteLine($"[page] {shown.GetType().Name} \"{shown.Title}\"");
+            foreach (var held in new[] { page }.Concat(page.Descendants().OfType<Page>()))
+                held.IsPlatformEnabled = true;
             page.SendAppearing();
         }
 

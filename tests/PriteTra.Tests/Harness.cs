@@ -27,6 +27,11 @@ namespace PriteTra.Tests
     {
         readonly List<Page> appeared = new List<Page>();
 
+        /// <summary>
+        /// The server's folder: its data file, and the files the data names.
+        /// </summary>
+        protected readonly string ServerFolder = Directory.CreateTempSubdirectory("pritetra-server-").FullName;
+
         WebApplication server;
 
         protected JobTest()
@@ -47,7 +52,7 @@ namespace PriteTra.Tests
         /// </summary>
         protected string Serve(CompanyData data)
         {
-            var file = Path.Combine(Path.GetTempPath(), $"pritetra-{Guid.NewGuid():N}.json");
+            var file = Path.Combine(ServerFolder, "data.json");
             File.WriteAllText(file, JsonSerializer.Serialize(data));
             server = CompanyServer.Create(new[] { "--urls", "http://127.0.0.1:0", "--data", file });
             server.StartAsync().Wait();
