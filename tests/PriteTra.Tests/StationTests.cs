@@ -80,14 +80,6 @@ namespace PriteTra.Tests
             return (StationDetailPage)page.Navigation.NavigationStack.Last();
         }
 
-        [Fact]
-        public void TappingAStationOpensItsDetailTitledWithIt()
-        {
-            var detail = OpenNorth(SignIn(Serve(Company())));
-            Assert.Equal("S1", App.StationID);
-            Assert.Equal("North Station", detail.Title);
-        }
-
         static IList Shown(StationDetailPage detail)
         {
             var content = detail.FindByName<StackLayout>("contentStack").Children.Single();
@@ -108,9 +100,10 @@ namespace PriteTra.Tests
         }
 
         [Fact]
-        public void StationDetailShowsTheDaysSaleCashAndTanksForThePickedDate()
+        public void TappingAStationOpensItsDetailWithTheDaysSaleCashAndTanksForThePickedDate()
         {
             var detail = OpenNorth(SignIn(Serve(Company())));
+            Assert.Equal(("S1", "North Station"), (App.StationID, detail.Title));
             var sale = Shown(detail).Cast<SaleItem>().ToList();
             Assert.Equal(new[] { ("Octane 92", "100", "200000"), ("Diesel", "50", "150000") }, sale.Select(s => (s.GradeName, s.SaleLitor, s.Amount)));
 
