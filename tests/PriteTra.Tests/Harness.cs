@@ -38,6 +38,7 @@ namespace PriteTra.Tests
         {
             Environment.SetEnvironmentVariable("PRITETRA_DATA", Directory.CreateTempSubdirectory("pritetra-").FullName);
             Connectivity.NetworkAccess = NetworkAccess.Internet;
+            App.IsChangeTheme = false;
             lock (Phone.Dialogs.Shown)
                 Phone.Dialogs.Shown.Clear();
         }
