@@ -34,14 +34,8 @@ namespace Host
         {
             switch (size)
             {
-                case NamedSize.Micro: return 10;
                 case NamedSize.Medium: return 17;
                 case NamedSize.Large: return 22;
-                case NamedSize.Title: return 24;
-                case NamedSize.Caption: return 12;
-                case NamedSize.Body:
-                case NamedSize.Subtitle: return 16;
-                case NamedSize.Header: return 96;
                 default: return 14;
             }
         }
