@@ -1,6 +1,8 @@
 // Stand-in for the phone platform: what the Android head's MainActivity and Xamarin.Forms' Android
 // platform do for the app, with no drawing. It hands in the platform's services, creates and starts
 // the app, and shows its main page (Appearing raised, the page printed) whenever the app sets one.
+// As the platform does, it raises Disappearing and Appearing when a shown tab or navigation page
+// changes the page it shows, and Disappearing on a main page that the app replaces.
 // The tests start the app through it too.
 using System;
 using System.IO;
@@ -48,6 +50,11 @@ namespace Host
             }
 
             var app = new App();
+            app.PropertyChanging += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(Application.MainPage))
+                    app.MainPage.SendDisappearing();
+            };
             app.PropertyChanged += (sender, e) =>
             {
                 if (e.PropertyName == nameof(Application.MainPage))
@@ -59,16 +66,61 @@ namespace Host
         }
 
         /// <summary>
-        /// Shows a page as the platform does: the page and the pages it holds get their place on
-        /// the screen (so their dialogs can show), and Appearing is raised on it and the page it shows.
+        /// Shows a page as the platform does, and prints it.
         /// </summary>
         public static void Show(Page page)
         {
             var shown = page is NavigationPage navigation ? navigation.CurrentPage : page;
             Console.WriteLine($"[page] {shown.GetType().Name} \"{shown.Title}\"");
+            Appear(page);
+        }
+
+        /// <summary>
+        /// The page and the pages it holds get their place on the screen (so their dialogs can
+        /// show) and are followed as they change the page they show, and Appearing is raised on it
+        /// and the page it shows.
+        /// </summary>
+        static void Appear(Page page)
+        {
             foreach (var held in new[] { page }.Concat(page.Descendants().OfType<Page>()))
+            {
                 held.IsPlatformEnabled = true;
+                held.PropertyChanging -= Leaving;
+                held.PropertyChanging += Leaving;
+                held.PropertyChanged -= Chosen;
+                held.PropertyChanged += Chosen;
+            }
             page.SendAppearing();
+        }
+
+        /// <summary>
+        /// A tab or navigation page on the screen is about to show another page: the one it shows
+        /// now disappears.
+        /// </summary>
+        static void Leaving(object sender, PropertyChangingEventArgs e)
+        {
+            if (e.PropertyName == nameof(NavigationPage.CurrentPage) && OnScreen((Page)sender))
+                ((IPageContainer<Page>)sender).CurrentPage?.SendDisappearing();
+        }
+
+        /// <summary>
+        /// A tab or navigation page on the screen shows another page: that page appears.
+        /// </summary>
+        static void Chosen(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(NavigationPage.CurrentPage) && OnScreen((Page)sender))
+                Appear(((IPageContainer<Page>)sender).CurrentPage);
+        }
+
+        /// <summary>
+        /// Whether the page is the main page or a page shown by one on the screen.
+        /// </summary>
+        static bool OnScreen(Page page)
+        {
+            for (var shown = Application.Current.MainPage; shown != null; shown = (shown as IPageContainer<Page>)?.CurrentPage)
+                if (shown == page)
+                    return true;
+            return false;
         }
 
         static void Answer(Page page, AlertArguments alert)

@@ -28,7 +28,6 @@ namespace PriteTra.Tests
         {
             var page = comparison.Children[tab];
             comparison.CurrentPage = page;
-            Phone.Show(page);
             var pull = page.FindByName<PullToRefreshLayout>("pullLayout");
             Until(() => pull.IsEnabled);
             return page.FindByName<RadCartesianChart>("chart");
@@ -39,7 +38,7 @@ namespace PriteTra.Tests
         {
             var home = SignIn(Serve(Company()));
             var tab = (NavigationPage)home.Children[1];
-            Phone.Show(tab);
+            home.CurrentPage = tab;
             var comparison = (SaleComparisonPage)tab.CurrentPage;
 
             var today = Shown(comparison, 0);
@@ -79,7 +78,7 @@ namespace PriteTra.Tests
             data.Expenses.Add(new AmountRecord(0, "S3", 5000));
             var home = SignIn(Serve(data));
             var tab = (NavigationPage)home.Children[2];
-            Phone.Show(tab);
+            home.CurrentPage = tab;
             var page = (ProfitAndLossPage)tab.CurrentPage;
             var model = (ProfitAndLossViewModel)page.BindingContext;
             Until(() => model.PickerVisible);

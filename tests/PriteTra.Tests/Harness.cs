@@ -62,7 +62,7 @@ namespace PriteTra.Tests
 
         /// <summary>
         /// A company with two stations and three grades, one of them never sold: "owner" sees every menu and both stations,
-        /// "clerk" only Fuel Stations and South Station. North Station has records today, three days
+        /// "clerk" only Sale Comparison and North Station. North Station has records today, three days
         /// ago and in the month before; South Station has none.
         /// </summary>
         protected static CompanyData Company()
@@ -72,7 +72,7 @@ namespace PriteTra.Tests
                 new List<User>
                 {
                     new User("owner", "secret", "7", "Owner", 1, new List<string> { "M1", "M2", "M3" }, new List<string> { "S1", "S2" }),
-                    new User("clerk", "secret", "8", "Clerk", 2, new List<string> { "M1" }, new List<string> { "S2" }),
+                    new User("clerk", "secret", "8", "Clerk", 2, new List<string> { "M2" }, new List<string> { "S1" }),
                 },
                 new List<Menu> { new Menu("M1", "Fuel Stations"), new Menu("M2", "Sale Comparison"), new Menu("M3", "Profit and Loss") },
                 new List<Station> { new Station("S1", "North Station"), new Station("S2", "South Station") },

@@ -21,7 +21,7 @@ namespace PriteTra.Tests
         static SettingPage Settings(HomePage home)
         {
             var tab = (NavigationPage)home.Children.Last();
-            Phone.Show(tab);
+            home.CurrentPage = tab;
             return (SettingPage)tab.CurrentPage;
         }
 

@@ -147,6 +147,7 @@ namespace PriteTra.Tests
         {
             Start();
             GlobalFunction.WriteAppSetting("Logged", "True");
+            GlobalFunction.WriteAppSetting("CompanyUrl", "http://company.example");
             var app = Start();
             var page = Current(app.MainPage);
             var password = page.FindByName<Entry>("pwdEntry");
@@ -161,6 +162,7 @@ namespace PriteTra.Tests
             Find<ImageButton>(page).SendClicked();
             Until(() => Current(app.MainPage) is CompanyLoginPage);
             Assert.Single(((NavigationPage)app.MainPage).Navigation.NavigationStack);
+            Assert.Equal("http://company.example", Current(app.MainPage).FindByName<Entry>("entry").Text);
         }
 
         [Fact]

@@ -28,9 +28,12 @@ namespace PriteTra.Tests
             Until(() => ((HomeViewModel)home.BindingContext).HomeMenuList.Count == 3);
             Assert.Equal(new[] { "Stations", "Sale", "ProfitAndLoss", "Settings" }, home.Children.Select(tab => tab.Title));
 
+            // With the shown Stations tab gone, the Sale tab is shown and its chart loads.
             home = SignIn(url, "clerk");
             Until(() => home.Children.Count == 2);
-            Assert.Equal(new[] { "Stations", "Settings" }, home.Children.Select(tab => tab.Title));
+            Assert.Equal(new[] { "Sale", "Settings" }, home.Children.Select(tab => tab.Title));
+            var today = ((TabbedPage)Current(home.CurrentPage)).CurrentPage;
+            Until(() => today.FindByName<RadCartesianChart>("chart").Series.Count == 3);
         }
 
         static (FuelStationsPage page, FuelStationsViewModel model, ListView list) Stations(Page home)
