@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Host;
 using PriteTra.Models.ProfitAndLoss;
 using PriteTra.Models.StationDetail.Cash;
 using PriteTra.ViewModels.ProfitAndLoss;
