@@ -6,7 +6,7 @@
 // The tests start the app through it too.
 using System;
 using System.IO;
-using System.Linq;
+using System.Threading;
 using Acr.UserDialogs;
 using PriteTra;
 using PriteTra.Services;
@@ -18,6 +18,8 @@ namespace Host
     public static class Phone
     {
         static bool initialised;
+
+        static readonly MainThread mainThread = new MainThread();
 
         /// <summary>
         /// The device's data folder: PRITETRA_DATA, else PriteTra under local application data.
@@ -49,6 +51,7 @@ namespace Host
                 initialised = true;
             }
 
+            SynchronizationContext.SetSynchronizationContext(mainThread);
             var app = new App();
             app.PropertyChanging += (sender, e) =>
             {
@@ -76,13 +79,12 @@ namespace Host
         }
 
         /// <summary>
-        /// The page and the pages it holds get their place on the screen (so their dialogs can
-        /// show) and are followed as they change the page they show, and Appearing is raised on it
-        /// and the page it shows.
+        /// The page and the pages it shows get their place on the screen (so their dialogs can
+        /// show) and are followed as they change the page they show, and Appearing is raised on them.
         /// </summary>
         static void Appear(Page page)
         {
-            foreach (var held in new[] { page }.Concat(page.Descendants().OfType<Page>()))
+            for (var held = page; held != null; held = (held as IPageContainer<Page>)?.CurrentPage)
             {
                 held.IsPlatformEnabled = true;
                 held.PropertyChanging -= Leaving;

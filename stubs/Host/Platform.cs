@@ -1,6 +1,7 @@
 // Stand-in for Xamarin.Forms' Android platform services, with no drawing: work for the main thread
-// runs on the caller's thread, animations just finish, the status bar keeps its style, and the
-// app's properties are kept in a file in the device's data folder.
+// runs on the caller's thread, what the app's awaits hand back to the main thread runs one piece at
+// a time, animations just finish, the status bar keeps its style, and the app's properties are kept
+// in a file in the device's data folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -72,6 +73,28 @@ namespace Host
 
         protected override void DisableTimer()
         {
+        }
+    }
+
+    /// <summary>
+    /// The phone's main thread: the work that the app's awaits hand back to it runs one piece at a
+    /// time, as on the phone's UI thread, so no two of them change the pages at once.
+    /// </summary>
+    class MainThread : SynchronizationContext
+    {
+        readonly object turn = new object();
+
+        public override void Post(SendOrPostCallback callback, object state)
+        {
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                lock (turn)
+                {
+                    SetSynchronizationContext(this);
+                    callback(state);
+                    SetSynchronizationContext(null);
+                }
+            });
         }
     }
 
