@@ -49,11 +49,6 @@ namespace PriteTra.Tests
             Assert.Equal(new[] { "Octane 92: North Station 360000", "Diesel: North Station 150000", "Octane 95: " }, Bars(week));
             Assert.Equal(510000, ((NumericalAxis)week.HorizontalAxis).Maximum);
 
-            var month = Shown(comparison, 2);
-            var octane = DateTime.Today.Day > 3 ? 360000 : 200000;
-            Assert.Equal(new[] { $"Octane 92: North Station {octane}", "Diesel: North Station 150000", "Octane 95: " }, Bars(month));
-            Assert.Equal(octane + 150000, ((NumericalAxis)month.HorizontalAxis).Maximum);
-
             // A pull rebuilds the chart without doubling it, also after a pull that found no network.
             var pull = comparison.Children[0].FindByName<PullToRefreshLayout>("pullLayout");
             var first = today.Series[0];
@@ -66,6 +61,20 @@ namespace PriteTra.Tests
             Until(() => !pull.IsRefreshing);
             Assert.NotSame(first, today.Series[0]);
             Assert.Equal(new[] { "Octane 92: North Station 200000", "Diesel: North Station 150000", "Octane 95: " }, Bars(today));
+
+            // A tab first shown with no network can be pulled once the network is back.
+            Connectivity.NetworkAccess = NetworkAccess.None;
+            var month = Shown(comparison, 2);
+            Assert.Empty(month.Series);
+            Connectivity.NetworkAccess = NetworkAccess.Internet;
+            var monthPull = comparison.Children[2].FindByName<PullToRefreshLayout>("pullLayout");
+            Assert.True(monthPull.IsPullToRefreshEnabled);
+            monthPull.IsRefreshing = true;
+            monthPull.RefreshCommand.Execute(null);
+            Until(() => !monthPull.IsRefreshing);
+            var octane = DateTime.Today.Day > 3 ? 360000 : 200000;
+            Assert.Equal(new[] { $"Octane 92: North Station {octane}", "Diesel: North Station 150000", "Octane 95: " }, Bars(month));
+            Assert.Equal(octane + 150000, ((NumericalAxis)month.HorizontalAxis).Maximum);
         }
 
         [Fact]

@@ -11,7 +11,7 @@ namespace PriteTra.Controls
             BindableProperty.Create(
                 propertyName: nameof(BorderColor),
                 returnType: typeof(Color),
-                declaringType: typeof(CustomEntry),
+                declaringType: typeof(CustomDatePicker),
                 defaultValue: Color.Gray);
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace PriteTra.Controls
             BindableProperty.Create(
                 propertyName: nameof(BorderWidth),
                 returnType: typeof(int),
-                declaringType: typeof(CustomEntry),
+                declaringType: typeof(CustomDatePicker),
                 defaultValue: Device.OnPlatform(1, 2, 2));
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace PriteTra.Controls
             BindableProperty.Create(
                 propertyName: nameof(CornerRadius),
                 returnType: typeof(double),
-                declaringType: typeof(CustomEntry),
+                declaringType: typeof(CustomDatePicker),
                 defaultValue: Device.OnPlatform(6.0, 7, 7));
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace PriteTra.Controls
             BindableProperty.Create(
                 propertyName: nameof(IsCurvedCornersEnabled),
                 returnType: typeof(bool),
-                declaringType: typeof(CustomEntry),
+                declaringType: typeof(CustomDatePicker),
                 defaultValue: true);
 
         public Color BorderColor

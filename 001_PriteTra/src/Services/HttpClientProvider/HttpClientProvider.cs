@@ -112,9 +112,10 @@ namespace PriteTra.Services.HttpClientProvider
             catch (ServiceException tex)
             {
                 var retrunString = await response.Content.ReadAsStringAsync();
+                throw;
             }
-            // After a 400/401/403 reply, serialized is still empty here, so parsing throws rather
-            // than returning a default.
+            // A 400/401/403 reply has rethrown its ServiceException above, so only a success body
+            // is parsed here.
             JObject result_json = JObject.Parse(serialized);
             return await Task.Run(() => JsonConvert.DeserializeObject<TResult>(result_json["data"].ToString(), _serializerSettings));
         }

@@ -62,6 +62,7 @@ namespace PriteTra.Services.Settings
             if (value == null)
             {
                 await Remove(key);
+                return;
             }
 
             // Writes to memory first; SavePropertiesAsync then persists the whole dictionary.

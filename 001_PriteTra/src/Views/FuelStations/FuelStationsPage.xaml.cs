@@ -267,7 +267,7 @@ namespace PriteTra.Views.FuelStations
                 {
                     titleLabel.TextColor = Color.White;
                     searchBar.BackgroundColor = Color.Transparent;
-                    searchBar.TextColor = Color.Black;
+                    searchBar.TextColor = Color.White;
                 }
             }
         }

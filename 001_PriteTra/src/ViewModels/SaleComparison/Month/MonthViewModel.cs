@@ -90,8 +90,8 @@ namespace PriteTra.ViewModels.SaleComparison.Month
                 return;
 
             IsBusy = true;
-            // IsBusy is cleared again after ExecuteIfConnected so it also resets when the
-            // connection check skips the body.
+            // IsBusy is cleared and IsEnabled set again after ExecuteIfConnected so both also
+            // happen when the connection check skips the body.
             await App.ExecuteIfConnected(async () =>
             {
                 try
@@ -108,6 +108,7 @@ namespace PriteTra.ViewModels.SaleComparison.Month
                 }
             });
             IsBusy = false;
+            IsEnabled = true;
         }
         /// <summary>
         /// Refresh path guarded separately by IsRefreshBusy, so it does not block or get blocked by

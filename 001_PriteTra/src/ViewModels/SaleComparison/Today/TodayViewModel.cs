@@ -90,8 +90,8 @@ namespace PriteTra.ViewModels.SaleComparison.Today
                 return;
 
             IsBusy = true;
-            // The body runs only when App.ExecuteIfConnected lets it; IsBusy is cleared again
-            // afterwards so it also resets when the body is skipped.
+            // The body runs only when App.ExecuteIfConnected lets it; IsBusy is cleared and
+            // IsEnabled set again afterwards so both also happen when the body is skipped.
             await App.ExecuteIfConnected(async () =>
             {
                 try
@@ -108,6 +108,7 @@ namespace PriteTra.ViewModels.SaleComparison.Today
                 }
             });
             IsBusy = false;
+            IsEnabled = true;
         }
         /// <summary>
         /// Pull-to-refresh path, guarded by IsRefreshBusy rather than IsBusy, so it can run while a

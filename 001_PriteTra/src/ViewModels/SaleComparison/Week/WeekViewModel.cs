@@ -68,7 +68,8 @@ namespace PriteTra.ViewModels.SaleComparison.Week
         }
 
         /// <summary>
-        /// Used for the first load; enables the page once it finishes, even on failure.
+        /// Used for the first load; enables the page once it finishes, even on failure or with no
+        /// connection.
         /// </summary>
         public async Task ExecuteLoadItemsCommand()
         {
@@ -94,6 +95,7 @@ namespace PriteTra.ViewModels.SaleComparison.Week
             });
 
             IsBusy = false;
+            IsEnabled = true;
         }
 
         /// <summary>
