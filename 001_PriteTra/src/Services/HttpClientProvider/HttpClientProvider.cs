@@ -44,7 +44,7 @@ namespace PriteTra.Services.HttpClientProvider
         /// </summary>
         public async Task<string> PostAsync(string uri, JObject data, string header = "")
         {
-            string retrunString = "";
+            string returnString = "";
             string token = _settingService.AuthAccessToken;
 
             // A new HttpClient per call, so the header added below never leaks into another
@@ -55,19 +55,19 @@ namespace PriteTra.Services.HttpClientProvider
                 AddHeaderParameter(httpClient, header);
             }
 
-            var res = new StringContent(data.ToString(), Encoding.UTF8, "application/json");
-            var response = await httpClient.PostAsync(uri, res).ConfigureAwait(false);
+            var content = new StringContent(data.ToString(), Encoding.UTF8, "application/json");
+            var response = await httpClient.PostAsync(uri, content).ConfigureAwait(false);
             try
             {
                 await HandleResponse(response);
-                retrunString = await response.Content.ReadAsStringAsync();
-                retrunString = retrunString.ToString();
+                returnString = await response.Content.ReadAsStringAsync();
+                returnString = returnString.ToString();
             }
             catch (ServiceException tex)
             {
-                retrunString = await response.Content.ReadAsStringAsync();
+                returnString = await response.Content.ReadAsStringAsync();
             }
-            return retrunString;
+            return returnString;
         }
 
         /// <summary>
@@ -101,8 +101,8 @@ namespace PriteTra.Services.HttpClientProvider
                 AddHeaderParameter(httpClient, header);
             }
 
-            var res = new StringContent(data.ToString(), Encoding.UTF8, "application/json");
-            var response = await httpClient.PostAsync(uri, res).ConfigureAwait(false);
+            var content = new StringContent(data.ToString(), Encoding.UTF8, "application/json");
+            var response = await httpClient.PostAsync(uri, content).ConfigureAwait(false);
             try
             {
                 await HandleResponse(response);
@@ -111,7 +111,7 @@ namespace PriteTra.Services.HttpClientProvider
             }
             catch (ServiceException tex)
             {
-                var retrunString = await response.Content.ReadAsStringAsync();
+                var returnString = await response.Content.ReadAsStringAsync();
                 throw;
             }
             // A 400/401/403 reply has rethrown its ServiceException above, so only a success body
@@ -143,7 +143,7 @@ namespace PriteTra.Services.HttpClientProvider
                 }
                 catch (ServiceException tex)
                 {
-                    var retrunString = await response.Content.ReadAsStringAsync();
+                    var returnString = await response.Content.ReadAsStringAsync();
                     result = false;
                 }
             }
@@ -163,9 +163,9 @@ namespace PriteTra.Services.HttpClientProvider
             string returnmsg = "";
             var httpClient = CreateHttpClient(string.Empty);
             // No media type is given to this content, unlike the other posts.
-            var y = new StringContent(data.ToString());
+            var content = new StringContent(data.ToString());
 
-            var response = await httpClient.PostAsync(uri, y).ConfigureAwait(false);
+            var response = await httpClient.PostAsync(uri, content).ConfigureAwait(false);
             try
             {
                 await HandleResponse(response);

@@ -11,7 +11,7 @@ namespace PriteTra.ViewModels.CompanyLogin
     public class CompanyLoginViewModel : BaseViewModel
     {
         private string globalUrl = string.Empty;
-        private string companyuUrl = string.Empty;
+        private string companyUrl = string.Empty;
         private dynamic check = false;
         private bool logged;
         private ICompanyLoginService companyLoginService;
@@ -26,8 +26,8 @@ namespace PriteTra.ViewModels.CompanyLogin
 
         public string CompanyUrl
         {
-            get { return companyuUrl; }
-            set { SetProperty(ref companyuUrl, value); }
+            get { return companyUrl; }
+            set { SetProperty(ref companyUrl, value); }
         }
 
         public bool Check

@@ -216,15 +216,15 @@ namespace PriteTra.ViewModels.SaleComparison.Week
 
             // Sums each station's amounts, e.g. 100, 250 and 50 give 400; the largest sum becomes
             // the axis maximum so the tallest stack fits.
-            decimal max = 0;
+            decimal value = 0;
             for (int i = 0; i < DataOfStation.Count; i++)
             {
                 for (int j = 0; j < DataOfStation[i].Count; j++)
                 {
-                    max += DataOfStation[i][j];
+                    value += DataOfStation[i][j];
                 }
-                ValueList.Add(max);
-                max = 0;
+                ValueList.Add(value);
+                value = 0;
             }
 
             // Throws on an empty list when the user has no stations; the caller's catch swallows
