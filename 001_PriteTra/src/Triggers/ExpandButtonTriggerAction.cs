@@ -11,8 +11,8 @@ namespace PriteTra.Triggers
         /// </summary>
         protected async override void Invoke(Button button)
         {
-            await button.ScaleTo((double)0.95, 50U, Easing.CubicOut);
-            await button.ScaleTo((double)1, 50U, Easing.CubicIn);
+            await button.ScaleTo(0.95, 50, Easing.CubicOut);
+            await button.ScaleTo(1, 50, Easing.CubicIn);
         }
     }
 }

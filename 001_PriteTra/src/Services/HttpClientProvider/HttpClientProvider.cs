@@ -61,9 +61,8 @@ namespace PriteTra.Services.HttpClientProvider
             {
                 await HandleResponse(response);
                 returnString = await response.Content.ReadAsStringAsync();
-                returnString = returnString.ToString();
             }
-            catch (ServiceException tex)
+            catch (ServiceException)
             {
                 returnString = await response.Content.ReadAsStringAsync();
             }
@@ -89,7 +88,6 @@ namespace PriteTra.Services.HttpClientProvider
         /// </summary>
         public async Task<TResult> GetDataByCri<TResult>(string uri, JObject data, string header = "")
         {
-            string serialized = "";
             string token = _settingService.AuthAccessToken;
 
             var httpClient = CreateHttpClient(token);
@@ -103,19 +101,9 @@ namespace PriteTra.Services.HttpClientProvider
 
             var content = new StringContent(data.ToString(), Encoding.UTF8, "application/json");
             var response = await httpClient.PostAsync(uri, content).ConfigureAwait(false);
-            try
-            {
-                await HandleResponse(response);
-                serialized = await response.Content.ReadAsStringAsync();
-                
-            }
-            catch (ServiceException tex)
-            {
-                var returnString = await response.Content.ReadAsStringAsync();
-                throw;
-            }
-            // A 400/401/403 reply has rethrown its ServiceException above, so only a success body
-            // is parsed here.
+            // HandleResponse throws for a failure status, so only a success body is parsed here.
+            await HandleResponse(response);
+            var serialized = await response.Content.ReadAsStringAsync();
             JObject result_json = JObject.Parse(serialized);
             return await Task.Run(() => JsonConvert.DeserializeObject<TResult>(result_json["data"].ToString(), _serializerSettings));
         }
@@ -141,13 +129,12 @@ namespace PriteTra.Services.HttpClientProvider
                         result = true;
                     }
                 }
-                catch (ServiceException tex)
+                catch (ServiceException)
                 {
-                    var returnString = await response.Content.ReadAsStringAsync();
                     result = false;
                 }
             }
-            catch (HttpRequestException httpex)
+            catch (HttpRequestException)
             {
                 result = false;
             }
@@ -185,11 +172,11 @@ namespace PriteTra.Services.HttpClientProvider
                 returnmsg = "true";
 
             }
-            catch (ServiceException tex)
+            catch (ServiceException)
             {
                 returnmsg = await response.Content.ReadAsStringAsync();
             }
-            catch (HttpRequestException hex)
+            catch (HttpRequestException)
             {
                 returnmsg = "false";
             }

@@ -31,9 +31,7 @@ namespace PriteTra.Services.Login
         /// </summary>
         public async Task<string> PostAuthTaskAsync(dynamic obj) 
         {
-            dynamic response = string.Empty;
-            response = await httpClientProvider.PostAuthAsync("api/token", obj);
-            return response;
+            return await httpClientProvider.PostAuthAsync("api/token", obj);
         }
 
         public Task<IEnumerable<LoginItem>> PostTaskAsync(dynamic obj)

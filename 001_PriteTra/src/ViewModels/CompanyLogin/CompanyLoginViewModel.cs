@@ -12,7 +12,7 @@ namespace PriteTra.ViewModels.CompanyLogin
     {
         private string globalUrl = string.Empty;
         private string companyUrl = string.Empty;
-        private dynamic check = false;
+        private bool check = false;
         private bool logged;
         private ICompanyLoginService companyLoginService;
 
@@ -72,8 +72,7 @@ namespace PriteTra.ViewModels.CompanyLogin
                         // is not stored when the call returns. This pause gives the queued write
                         // time to run before the check.
                         await Task.Delay(500);
-                        bool check = await companyLoginService.GetCheckAsync();
-                        Check = check;
+                        Check = await companyLoginService.GetCheckAsync();
 
 
                         // The settings are written again and the page is replaced only after a
@@ -101,9 +100,7 @@ namespace PriteTra.ViewModels.CompanyLogin
 
                         await Task.Delay(500);
 
-                        var check = await companyLoginService.GetCheckAsync();
-
-                        Check = check;
+                        Check = await companyLoginService.GetCheckAsync();
 
 
                         if (Check == true)

@@ -96,8 +96,7 @@ namespace PriteTra.ViewModels.Login
                         _par.Add("username", UserName);
                         _par.Add("password", Password);
                         _par.Add("LoginType", 1);
-                        var tast = await loginService.PostAuthTaskAsync(_par);
-                        returnMsg = tast;
+                        returnMsg = await loginService.PostAuthTaskAsync(_par);
                         // The service result is compared with the exact string "true"; any other
                         // value counts as a failed login.
                         if (returnMsg.Equals("true"))

@@ -186,7 +186,7 @@ namespace PriteTra.ViewModels.SaleComparison.Month
                 {
                     if (GradeItems[j].GradeName.Equals(MonthItems[i].GradeName))
                     {
-                        Data[j].Add(new DataItem { Category = MonthItems[i].stationname, Value = Convert.ToDecimal(MonthItems[i].Amount), Label = MonthItems[i].GradeName });
+                        Data[j].Add(new DataItem { Category = MonthItems[i].stationname, Value = MonthItems[i].Amount, Label = MonthItems[i].GradeName });
                     }
                 }
             }

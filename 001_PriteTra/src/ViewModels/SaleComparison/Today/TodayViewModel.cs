@@ -187,7 +187,7 @@ namespace PriteTra.ViewModels.SaleComparison.Today
                 {
                     if (GradeItems[j].GradeName.Equals(TodayItems[i].GradeName))
                     {
-                        Data[j].Add(new DataItem { Category = TodayItems[i].stationname, Value = Convert.ToDecimal(TodayItems[i].Amount), Label = TodayItems[i].GradeName });
+                        Data[j].Add(new DataItem { Category = TodayItems[i].stationname, Value = TodayItems[i].Amount, Label = TodayItems[i].GradeName });
                     }
                 }
             }

@@ -183,7 +183,7 @@ namespace PriteTra.ViewModels.SaleComparison.Week
                     // exact and case-sensitive.
                     if (GradeItems[j].GradeName.Equals(WeekItems[i].GradeName))
                     {
-                        Data[j].Add(new DataItem { Category = WeekItems[i].stationname, Value = Convert.ToDecimal(WeekItems[i].Amount), Label = WeekItems[i].GradeName });
+                        Data[j].Add(new DataItem { Category = WeekItems[i].stationname, Value = WeekItems[i].Amount, Label = WeekItems[i].GradeName });
                     }
                 }
             }

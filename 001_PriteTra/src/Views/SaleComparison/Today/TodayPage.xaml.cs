@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 
 using Xamarin.Forms.Xaml;
-using Telerik.XamarinForms.Chart;
 using Xamarin.Forms;
 using PriteTra.ViewModels.SaleComparison.Today;
 
@@ -79,7 +78,7 @@ namespace PriteTra.Views.SaleComparison.Today
             numAxis.Maximum = Convert.ToDouble(todayViewModel.Maximum);
             for (int i = 0; i < todayViewModel.Series.Count; i++)
             {
-                chart.Series.Add((CartesianSeries)todayViewModel.Series[i]);
+                chart.Series.Add(todayViewModel.Series[i]);
             }
             // Screens 700 tall or less get a fixed 700 chart area, which the outer ScrollView
             // scrolls.
