@@ -177,7 +177,8 @@ namespace PriteTra.ViewModels.ProfitAndLoss
             FuelStationsList = new ObservableCollection<FuelStationsItem>();
             ProfitAndLossList = new ObservableCollection<ProfitAndLossItem>();
             IncomeData = new ObservableCollection<IncomeItem>();
-            ExpenseData = new ObservableCollection<ExpenseItem>();            LoadItemsCommand = new Command(async () => await ExecuteLoadAllItemsCommand());
+            ExpenseData = new ObservableCollection<ExpenseItem>();
+            LoadItemsCommand = new Command(async () => await ExecuteLoadAllItemsCommand());
         }
         /// <summary>
         /// Loads the stations for the picker. PickerVisible is set true in finally, so the picker
@@ -197,7 +198,8 @@ namespace PriteTra.ViewModels.ProfitAndLoss
                     FuelStationsList.Clear();
                     JObject _par = new JObject();
                     _par.Add("userid", App.UserID);
-                    var items = await fuelStationsService.PostTaskAsync(_par);                    foreach (var item in items)
+                    var items = await fuelStationsService.PostTaskAsync(_par);
+                    foreach (var item in items)
                     {
                         FuelStationsList.Add(item);
                     }

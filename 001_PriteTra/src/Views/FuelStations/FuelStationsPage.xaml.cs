@@ -9,6 +9,7 @@ using System;
 using Plugin.CrossPlatformTintedImage.Abstractions;
 using PriteTra.Styles;
 using System.Threading.Tasks;
+using PriteTra.Statics;
 
 namespace PriteTra.Views.FuelStations
 {
@@ -55,7 +56,7 @@ namespace PriteTra.Views.FuelStations
         #region Private Custom Methods
 
         /// <summary>
-        /// Functption to create all layouts
+        /// Function to create all layouts
         /// </summary>
         private void CreateAllLayout()
         {
@@ -132,14 +133,14 @@ namespace PriteTra.Views.FuelStations
                 PlaceholderColor = Color.FromHex("#9c9c9c"),
             };
 
-            searchBar.Margin = new Thickness(0, 0, 0, 0);
+            searchBar.Margin = Thicknesses.Empty;
 
             // Gives the search bar seven eighths of the screen width less 20, leaving room for the
             // back icon. For a width of 400 that is 300 + 50 - 20 = 330.
             var width = ((App.ScreenWidth / 4) * 3) + ((App.ScreenWidth / 4) / 2) - 20;
             searchBar.WidthRequest = width;
             searchBar.HorizontalOptions = LayoutOptions.Fill;
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 searchBar.HeightRequest = 30;
             }
@@ -163,7 +164,7 @@ namespace PriteTra.Views.FuelStations
                 Text = "Fuel Stations",
             };
 
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 titleLabel.FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label));
 
@@ -240,7 +241,7 @@ namespace PriteTra.Views.FuelStations
             // Colours are reapplied on every appearance so a theme change made elsewhere shows up
             // when the user returns. The same colour setup serves both platforms, differing only
             // in the search bar background.
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 if (ThemeManager.CurrentTheme() == ThemeManager.Themes.Light)
                 {
@@ -328,14 +329,14 @@ namespace PriteTra.Views.FuelStations
         {
             // The filter works on a copy of FuelStationsList, so narrowing the results never
             // removes items from the view model's collection.
-            var list = fuelStationsViewModel.FuelStationsList.ToList<FuelStationsItem>();
+            var list = fuelStationsViewModel.FuelStationsList.ToList();
 
             // Empty text returns the full list. This is what happens when the back icon clears the
             // search text.
             if (string.IsNullOrEmpty(searchText))
                 return list;
 
-            return list.Where(item => item.StationName.ToLower().Contains(searchText)).ToList<FuelStationsItem>();
+            return list.Where(item => item.StationName.ToLower().Contains(searchText)).ToList();
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using PriteTra.Styles;
 using PriteTra.ViewModels.ProfitAndLoss;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using PriteTra.Statics;
 
 
 namespace PriteTra.Views.ProfitAndLoss
@@ -29,7 +30,7 @@ namespace PriteTra.Views.ProfitAndLoss
             // This command runs only from the picker handler; OnAppearing uses the view model's
             // own LoadItemsCommand for the first load.
             LoadListItemsCommand = new Command(async () => await ExecuteLoadListItemsCommand());
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 AddLayout();
             }
@@ -114,7 +115,7 @@ namespace PriteTra.Views.ProfitAndLoss
             }
             // titleLabel exists only on Android, where the constructor builds it; on other
             // platforms it is null and must not be touched.
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 if (ThemeManager.CurrentTheme() == ThemeManager.Themes.Light)
                 {
@@ -148,12 +149,12 @@ namespace PriteTra.Views.ProfitAndLoss
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
-                stack.Padding = new Thickness(0, 0, 0, 0);
+                stack.Padding = Thicknesses.Empty;
                 stack.BackgroundColor = Color.Transparent;
             }
-            else if (Device.RuntimePlatform == "Android")
+            else if (Device.RuntimePlatform == Device.Android)
             {
                 stack.Padding = 10;
             }
@@ -167,7 +168,7 @@ namespace PriteTra.Views.ProfitAndLoss
                 Text = Title,
 
             };
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 titleLabel.FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label));
                 titleLabel.Margin = new Thickness(90, 2, 0, 0);

@@ -3,6 +3,7 @@ using Naxam.Controls.Forms;
 using PriteTra.Styles;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using PriteTra.Statics;
 
 namespace PriteTra.Views.SaleComparison
 {
@@ -69,7 +70,7 @@ namespace PriteTra.Views.SaleComparison
             // in CreateTitleLabel never take effect as called.
             if (Device.RuntimePlatform == Device.iOS)
             {
-                stack.Padding = new Thickness(0, 0, 0, 0);
+                stack.Padding = Thicknesses.Empty;
                 stack.BackgroundColor = Color.Transparent;
             }
             else if (Device.RuntimePlatform == Device.Android)

@@ -13,6 +13,7 @@ using PriteTra.Utils;
 using PriteTra.Views.Login;
 using PriteTra.Services;
 using PriteTra.Styles;
+using PriteTra.Statics;
 
 namespace PriteTra.Views.Setting
 {
@@ -171,7 +172,7 @@ namespace PriteTra.Views.Setting
             };
             if (Device.RuntimePlatform == Device.iOS)
             {
-                stack.Padding = new Thickness(0, 0, 0, 0);
+                stack.Padding = Thicknesses.Empty;
                 stack.BackgroundColor = Color.Transparent;
             }
             else if (Device.RuntimePlatform == Device.Android)

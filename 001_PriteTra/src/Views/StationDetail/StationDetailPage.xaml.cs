@@ -5,6 +5,7 @@ using PriteTra.Views.StationDetail.Tank;
 using Telerik.XamarinForms.Common;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using PriteTra.Statics;
 
 namespace PriteTra.Views.StationDetail
 {
@@ -26,7 +27,7 @@ namespace PriteTra.Views.StationDetail
 
             // titleLabel exists only on Android; OnAppearing touches it behind the same platform
             // check, so widening one check without the other would dereference null.
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 AddLayout();
             }
@@ -41,13 +42,13 @@ namespace PriteTra.Views.StationDetail
             if (ThemeManager.CurrentTheme() == ThemeManager.Themes.Light)
             {
                 datePicker.BackgroundColor = Color.FromHex("#f2f3f5");
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                     titleLabel.TextColor = Color.Black;
             }
             else
             {
                 datePicker.BackgroundColor = Color.FromHex("#1c2939");
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                     titleLabel.TextColor = Color.White;
             }
         }
@@ -127,12 +128,12 @@ namespace PriteTra.Views.StationDetail
 
             // Only the Android branch is reached from the constructor, so the iOS settings here
             // are never applied by this page.
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
-                stack.Padding = new Thickness(0, 0, 0, 0);
+                stack.Padding = Thicknesses.Empty;
                 stack.BackgroundColor = Color.Transparent;
             }
-            else if (Device.RuntimePlatform == "Android")
+            else if (Device.RuntimePlatform == Device.Android)
             {
                 stack.Padding = new Thickness(0, 10, 5, 10);
             }
@@ -144,7 +145,7 @@ namespace PriteTra.Views.StationDetail
             {
                 Text = this.Title,
             };
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 titleLabel.FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label));
                 titleLabel.Margin = new Thickness(90, 2, 0, 0);
@@ -156,7 +157,7 @@ namespace PriteTra.Views.StationDetail
             else
             {
                 titleLabel.FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label));
-                titleLabel.Margin = new Thickness(0, 0, 0, 0);
+                titleLabel.Margin = Thicknesses.Empty;
                 titleLabel.FontFamily = "Poppins_Bold.ttf#Poppins_Bold";
                 titleLabel.HorizontalOptions = LayoutOptions.Start;
             }

@@ -21,7 +21,7 @@ namespace PriteTra.Views.SaleComparison.Month
             pullLayout.RefreshCommand = new Command(async () => await ExecuteRefreshCommand());
             // Pull-to-refresh stays off until the first load has built the chart.
             pullLayout.IsEnabled = false;
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
@@ -32,7 +32,7 @@ namespace PriteTra.Views.SaleComparison.Month
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 if (Load)
                 {
@@ -66,7 +66,7 @@ namespace PriteTra.Views.SaleComparison.Month
 
         private void CreateChart()
         {
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 // On iOS this removes the selection and pan/zoom behaviors declared in the XAML.
                 chart.ChartBehaviors.Clear();

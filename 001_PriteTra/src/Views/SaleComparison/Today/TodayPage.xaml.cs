@@ -30,7 +30,7 @@ namespace PriteTra.Views.SaleComparison.Today
             pullLayout.IsEnabled = false;
 
             // iOS loads once from the constructor, while Android waits for OnAppearing.
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
@@ -42,7 +42,7 @@ namespace PriteTra.Views.SaleComparison.Today
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            if (Device.RuntimePlatform == "Android" && Load)
+            if (Device.RuntimePlatform == Device.Android && Load)
             {
                 Load = false;
                 Device.BeginInvokeOnMainThread(() =>
@@ -64,7 +64,7 @@ namespace PriteTra.Views.SaleComparison.Today
             // CreateChart only adds series, so without clearing first each refresh would stack
             // duplicates.
             chart.Series.Clear();
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
                 chart.ChartBehaviors.Clear();
             await todayViewModel.ExecuteRefreshLoadItemsCommand();
             CreateChart();
@@ -73,7 +73,7 @@ namespace PriteTra.Views.SaleComparison.Today
 
         void CreateChart()
         {
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
                 chart.ChartBehaviors.Clear();
             numAxis.Maximum = Convert.ToDouble(todayViewModel.Maximum);
             for (int i = 0; i < todayViewModel.Series.Count; i++)
