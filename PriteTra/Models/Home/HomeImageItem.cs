@@ -18,11 +18,11 @@ namespace PriteTra.Models.Home
         {
             get
             {
-                Byte[] Base64Stream = Convert.FromBase64String(imageString);
+                Byte[] imageBytes = Convert.FromBase64String(imageString);
 
                 // The lambda opens a new MemoryStream over the same bytes each time, so the source
                 // can be read more than once.
-                homeImage = ImageSource.FromStream(() => new System.IO.MemoryStream(Base64Stream));
+                homeImage = ImageSource.FromStream(() => new System.IO.MemoryStream(imageBytes));
                 return homeImage;
             }
             set
